@@ -56,6 +56,7 @@ public class CharacterSelection : MonoBehaviour {
         morefun.SetActive(true);
         CharacterCamera.SetActive(false);
         MeBtn.SetActive(true);
+        MissionBtn.SetActive(true);
         MePanel.SetActive(false);
         titleImage.SetActive(true);
         AdManager.instence.ShowInterstitial();

@@ -95,11 +95,16 @@ public class MissionPanel : MonoBehaviour
 				missionText.Clear ();
 				taskStatus.Clear ();
 				tasksInstantiated.Clear ();
+				taskCompletedCount = 0;
 				missionIndex = i;
 				numberofTasks = Mission.instance.MissionsCount [i].TasksCount.Count;
 				for (int j = 0; j < numberofTasks; j++) {
 					missionText.Add (Mission.instance.MissionsCount [i].TasksCount [j].MissionStatement);
 					taskStatus.Add (Mission.instance.MissionsCount [i].TasksCount [j].taskCompleted);
+					// Tasks already complete when the mission loads count from the start.
+					if (taskStatus [j]) {
+						taskCompletedCount++;
+					}
 					string powerUp = Mission.instance.MissionsCount [i].TasksCount [j].Task.ToString ();
 					int powerUpCount = Mission.instance.MissionsCount [i].TasksCount [j].toCollectCount;
 					// Writing the target each time a mission loads overwrites any earlier target
@@ -221,47 +226,46 @@ public class MissionPanel : MonoBehaviour
 		}
 		for (int i = 0; i < numberofTasks; i++) {
 			if (isCoinsIncluded) {
-				// A task completes only when the collected count equals the target exactly; a
-				// target of zero never completes, and a count that jumps past the target never
-				// matches.
-				if (PlayerPrefs.GetInt ("CoinsCollectedMission" + missionIndex + "Task" + i) == PlayerPrefs.GetInt ("CoinsMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("CoinsMission" + missionIndex + "Task" + i) != 0) {
+				// A task completes when the collected count reaches its target, also when it jumps
+				// past it; a target of zero never completes.
+				if (PlayerPrefs.GetInt ("CoinsCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("CoinsMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("CoinsMission" + missionIndex + "Task" + i) != 0) {
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
 			if (isMagnetIncluded) {
 				// The collected key uses "Magnet" while the target key uses "Magnets"; both
 				// spellings must stay as they are to keep matching the writers.
-				if (PlayerPrefs.GetInt ("MagnetCollectedMission" + missionIndex + "Task" + i) == PlayerPrefs.GetInt ("MagnetsMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("MagnetsMission" + missionIndex + "Task" + i) != 0) {
+				if (PlayerPrefs.GetInt ("MagnetCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("MagnetsMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("MagnetsMission" + missionIndex + "Task" + i) != 0) {
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
 			if (isJetpacksIncluded) {
-				if (PlayerPrefs.GetInt ("JetpacksCollectedMission" + missionIndex + "Task" + i) == PlayerPrefs.GetInt ("JetpacksMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("JetpacksMission" + missionIndex + "Task" + i) != 0) {
+				if (PlayerPrefs.GetInt ("JetpacksCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("JetpacksMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("JetpacksMission" + missionIndex + "Task" + i) != 0) {
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
 			if (isShieldsIncluded) {
-				if (PlayerPrefs.GetInt ("ShieldsCollectedMission" + missionIndex + "Task" + i) == PlayerPrefs.GetInt ("ShieldsMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("ShieldsMission" + missionIndex + "Task" + i) != 0) {
+				if (PlayerPrefs.GetInt ("ShieldsCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("ShieldsMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("ShieldsMission" + missionIndex + "Task" + i) != 0) {
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
 			if (isCoinDoublerIncluded) {
-				if (PlayerPrefs.GetInt ("CoinDoublersCollectedMission" + missionIndex + "Task" + i) == PlayerPrefs.GetInt ("CoinDoublersMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("CoinDoublersMission" + missionIndex + "Task" + i) != 0) {
+				if (PlayerPrefs.GetInt ("CoinDoublersCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("CoinDoublersMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("CoinDoublersMission" + missionIndex + "Task" + i) != 0) {
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
 			if (isScoreDoublerIncluded) {
-				if (PlayerPrefs.GetInt ("ScoreDoublersCollectedMission" + missionIndex + "Task" + i) == PlayerPrefs.GetInt ("ScoreDoublersMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("ScoreDoublersMission" + missionIndex + "Task" + i) != 0) {
+				if (PlayerPrefs.GetInt ("ScoreDoublersCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("ScoreDoublersMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("ScoreDoublersMission" + missionIndex + "Task" + i) != 0) {
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
 			if (isJumpsIncluded) {
-				if (PlayerPrefs.GetInt ("JumpsCollectedMission" + missionIndex + "Task" + i) == PlayerPrefs.GetInt ("JumpsMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("JumpsMission" + missionIndex + "Task" + i) != 0) {
+				if (PlayerPrefs.GetInt ("JumpsCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("JumpsMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("JumpsMission" + missionIndex + "Task" + i) != 0) {
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
 			if (isSlidesIncluded) {
-				if (PlayerPrefs.GetInt ("SlidesCollectedMission" + missionIndex + "Task" + i) == PlayerPrefs.GetInt ("SlidesMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("SlidesMission" + missionIndex + "Task" + i) != 0) {
+				if (PlayerPrefs.GetInt ("SlidesCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("SlidesMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("SlidesMission" + missionIndex + "Task" + i) != 0) {
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
