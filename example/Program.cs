@@ -56,7 +56,7 @@ public static class Host
 		switch (words.FirstOrDefault()) {
 		case null:
 			break;
-		case "click" when words.Length > 1:
+		case "click" when words.Length > 1 && words.Skip(2).All(w => int.TryParse(w, out _)):
 			Click(argument, words.Skip(2).Select(w => (object)int.Parse(w)).ToArray());
 			break;
 		case "tap":
@@ -100,7 +100,12 @@ public static class Host
 		} else if (method == null || method.GetParameters().Length != args.Length) {
 			Console.WriteLine("No button for " + target + " with " + args.Length + " argument(s).");
 		} else {
-			method.Invoke(component, args);
+			// As in Unity, an error in a button's method is logged and the game goes on.
+			try {
+				method.Invoke(component, args);
+			} catch (TargetInvocationException e) {
+				Console.Error.WriteLine(e.InnerException);
+			}
 			Engine.Frame(FrameTime);
 		}
 	}

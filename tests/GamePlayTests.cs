@@ -26,9 +26,10 @@ public class GamePlayTests : GameTest
 		Host.Wait(0.1f);
 		PowerUpGenerator.instance.GenerateRandomPower(new Vector3(0, 0, 600));
 		Assert.Equal(600, Engine.Find<DestroyPowerUp>().Single().transform.position.z);
+		// Each pooled object checks once a second, and the runner flies 100 a second.
 		float cameraZ = Camera.main.transform.position.z;
 		Assert.All(new[] { Pools.redTrainPool, Pools.greenTrainPool, Pools.slantTrainPool, Pools.smallBarigadePool, Pools.largeBarigadePool, Pools.coinPool },
-			pool => Assert.DoesNotContain(pool.objectArrayList.Cast<GameObject>(), o => o.activeSelf && o.transform.position.z < cameraZ - 60));
+			pool => Assert.DoesNotContain(pool.objectArrayList.Cast<GameObject>(), o => o.activeSelf && o.transform.position.z < cameraZ - 110));
 	}
 
 	[Fact]
