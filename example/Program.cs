@@ -123,6 +123,11 @@ public static class Host
 			};
 			Console.WriteLine("Power-ups: " + string.Join(", ", on.Where(p => p != null).DefaultIfEmpty("none")) + " | coin bar " + GamePlayGUI.instance.coinFillBar.fillAmount.ToString("0.00")
 				+ " | coin sound played " + SoundFxManager.instance.coinCollectSound.plays + " times | music " + (SoundFxManager.instance.gameMusic.isPlaying ? "on" : "off"));
+			// What lies on the road in the next 100 units, by the tags the runner reacts to.
+			var ahead = Engine.Find<Collider>().Where(c => c.tag != "Untagged" && c.tag != "Side Collider" && c.tag != "CoinCollector")
+				.Select(c => (distance: c.transform.position.z - runner.transform.position.z, item: c)).Where(p => p.distance > -1 && p.distance < 100).OrderBy(p => p.distance)
+				.Select(p => p.item.tag + " in lane " + Array.IndexOf(GameManager.instance.lanePositions, p.item.transform.position.x) + (p.item.transform.position.y > 10 ? " up high" : "") + " at +" + p.distance.ToString("0"));
+			Console.WriteLine("Ahead: " + string.Join(", ", ahead.DefaultIfEmpty("nothing")));
 		}
 		Console.WriteLine("Shown:");
 		foreach (string root in new[] { "Canvas", "Stage" }) {
