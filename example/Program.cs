@@ -12,6 +12,8 @@ public static class Host
 {
 	public const float FrameTime = 1f / 60;
 	static readonly Vector3 touch = new Vector3(400, 300, 0);
+	static readonly string[] swipes = { "up", "down", "left", "right" };
+	static readonly Vector3[] swipeMoves = { new Vector3(0, 100, 0), new Vector3(0, -100, 0), new Vector3(-100, 0, 0), new Vector3(100, 0, 0) };
 
 	static void Main () {
 		Start();
@@ -69,9 +71,8 @@ public static class Host
 				Touch(touch, false, true);
 			}
 			break;
-		case "swipe" when "up down left right".Contains(argument) && argument != "":
-			Vector3 to = argument == "up" ? new Vector3(0, 100, 0) : argument == "down" ? new Vector3(0, -100, 0) : argument == "left" ? new Vector3(-100, 0, 0) : new Vector3(100, 0, 0);
-			Swipe(touch, touch + to);
+		case "swipe" when Array.IndexOf(swipes, argument) >= 0:
+			Swipe(touch, touch + swipeMoves[Array.IndexOf(swipes, argument)]);
 			break;
 		case "key" when argument == "escape":
 			Engine.SetInput(touch, false, false, KeyCode.Escape);
@@ -130,9 +131,9 @@ public static class Host
 			Console.WriteLine("Ahead: " + string.Join(", ", ahead.DefaultIfEmpty("nothing")));
 		}
 		Console.WriteLine("Shown:");
-		foreach (string root in new[] { "Canvas", "Stage" }) {
-			if (Engine.Root(root)) {
-				ShowTree(Engine.Root(root).transform, 1);
+		foreach (GameObject root in new[] { Engine.Root("Canvas"), Engine.Root("Stage") }) {
+			if (root) {
+				ShowTree(root.transform, 1);
 			}
 		}
 		Console.WriteLine("Ads asked for: " + string.Join(", ", AdManager.instence.requests.GroupBy(r => r).Select(g => g.Key + " x" + g.Count())));
