@@ -61,7 +61,7 @@ public static class Scenes
 			new MissionDetail { TasksCount = { Task("Collect 25 coins", TaskType.Coins, 25), Task("Jump 3 times", TaskType.Jumps, 3) } },
 			new MissionDetail { TasksCount = { Task("Roll 3 times", TaskType.Slides, 3), Task("Pick up a magnet", TaskType.Magnets, 1), Task("Pick up a jetpack", TaskType.Jetpacks, 1) } },
 			new MissionDetail { TasksCount = { Task("Pick up a shield", TaskType.Shields, 1), Task("Pick up a coin doubler", TaskType.CoinDoublers, 1), Task("Pick up a 2x", TaskType.ScoreDoublers, 1) } },
-			new MissionDetail { TasksCount = { Task("Collect 75 coins", TaskType.Coins, 75), Task("Jump 10 times", TaskType.Jumps, 10) } },
+			new MissionDetail { TasksCount = { Task("Collect 75 coins", TaskType.Coins, 75), Task("Jump 10 times", TaskType.Jumps, 10), Task("Swipe right 3 times", TaskType.SwipeRight, 3), Task("Swipe left 3 times", TaskType.SwipeLeft, 3) } },
 		};
 		GameObject awards = Obj("Awards");
 		awards.AddComponent<DoNotDistroy>();

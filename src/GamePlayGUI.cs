@@ -181,7 +181,7 @@ public class GamePlayGUI : MonoBehaviour {
 		score+=(currentScoreMultiplier * Multiplier);
 		score = Mathf.Max(0,score);
         scoreText.text = score.ToString();
-        PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore")+score);
+        PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore")+(currentScoreMultiplier * Multiplier));
 	}
 
 	internal void OnGameStart()
@@ -236,8 +236,8 @@ public class GamePlayGUI : MonoBehaviour {
 	internal void ShowMissionStatus(string status)
 	{
 		missionStatus.text = status;
-		// Every call schedules its own hide, so an earlier timer can clear a newer status before
-		// its 3 s are up.
+		// A pending hide is cancelled first, so each status shows its full 3 s.
+		CancelInvoke("HideMissionStatus");
 		Invoke("HideMissionStatus",3);
 	}
 	private void HideMissionStatus()

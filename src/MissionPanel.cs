@@ -44,7 +44,7 @@ public class MissionPanel : MonoBehaviour
     }
 
 	/// <summary>
-	/// Destroys the task rows, hides both panels and restores normal time scale.
+	/// Destroys the task rows, shrinks Content back, hides both panels and restores normal time scale.
 	/// </summary>
 	public void CancelButtonClicked ()
 	{
@@ -52,6 +52,8 @@ public class MissionPanel : MonoBehaviour
 		foreach (GameObject item in items) {
 			Destroy (item);
 		}
+		// Content gives back the height its rows added, so it does not grow with each opening.
+		Content.sizeDelta -= new Vector2 (0, 100f * items.Length);
 		PausePanel.SetActive (false);
 		MissionsPanel.SetActive (false);
 		// Gameplay objects are touched only in the gameplay scene, where those singletons exist.
@@ -269,6 +271,16 @@ public class MissionPanel : MonoBehaviour
 					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
 				}
 			}
+			if (isSwipeRightIncluded) {
+				if (PlayerPrefs.GetInt ("SwipeRightCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("SwipeRightMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("SwipeRightMission" + missionIndex + "Task" + i) != 0) {
+					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
+				}
+			}
+			if (isSwipeLeftIncluded) {
+				if (PlayerPrefs.GetInt ("SwipeLeftCollectedMission" + missionIndex + "Task" + i) >= PlayerPrefs.GetInt ("SwipeLeftMission" + missionIndex + "Task" + i) && PlayerPrefs.GetInt ("SwipeLeftMission" + missionIndex + "Task" + i) != 0) {
+					Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted = true;
+				}
+			}
 		}
 	}
 
@@ -360,6 +372,24 @@ public class MissionPanel : MonoBehaviour
 		for (int i = 0; i < numberofTasks; i++) {
 			if (!Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted) {
 				PlayerPrefs.SetInt ("SlidesCollectedMission" + missionIndex + "Task" + i, PlayerPrefs.GetInt ("SlidesCollectedMission" + missionIndex + "Task" + i) + slidesCollected);
+			}
+		}
+	}
+
+	public void UpdateMissionSwipeRightCollected (int swipesRight)
+	{
+		for (int i = 0; i < numberofTasks; i++) {
+			if (!Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted) {
+				PlayerPrefs.SetInt ("SwipeRightCollectedMission" + missionIndex + "Task" + i, PlayerPrefs.GetInt ("SwipeRightCollectedMission" + missionIndex + "Task" + i) + swipesRight);
+			}
+		}
+	}
+
+	public void UpdateMissionSwipeLeftCollected (int swipesLeft)
+	{
+		for (int i = 0; i < numberofTasks; i++) {
+			if (!Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted) {
+				PlayerPrefs.SetInt ("SwipeLeftCollectedMission" + missionIndex + "Task" + i, PlayerPrefs.GetInt ("SwipeLeftCollectedMission" + missionIndex + "Task" + i) + swipesLeft);
 			}
 		}
 	}

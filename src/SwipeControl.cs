@@ -204,7 +204,7 @@ public class SwipeControl : MonoBehaviour
 		{
 			if(angle >= 0 && angle < 45)
 				Swiped(SwipeDirection.Left);
-			else if(angle >= 67.5 && angle < 135)
+			else if(angle >= 45 && angle < 135)
 				Swiped(SwipeDirection.Down);
 			else if(angle >= 135 && angle <= 180)
 				Swiped(SwipeDirection.Right);
@@ -216,7 +216,7 @@ public class SwipeControl : MonoBehaviour
 	// Swiped
 	void Swiped(SwipeDirection swipedDirection)
 	{
-		// Up and Down swipes also count toward the jump and slide missions when those are
+		// Every swipe also counts toward the jump, slide or swipe missions when those are
 		// included.
 		print(swipedDirection);
 		switch(swipedDirection)
@@ -229,9 +229,17 @@ public class SwipeControl : MonoBehaviour
 				PlayerScript.instance.UpSwiped();
 			break;
 			case SwipeDirection.Right:
+				if (MissionPanel.instance.isSwipeRightIncluded)
+				{
+					MissionPanel.instance.UpdateMissionSwipeRightCollected(1);
+				}
 				PlayerScript.instance.RightSwiped();
 				break;
 			case SwipeDirection.Left:
+				if (MissionPanel.instance.isSwipeLeftIncluded)
+				{
+					MissionPanel.instance.UpdateMissionSwipeLeftCollected(1);
+				}
 				PlayerScript.instance.LeftSwiped();
 				break;
 			case SwipeDirection.Down:

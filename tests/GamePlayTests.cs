@@ -58,11 +58,14 @@ public class GamePlayTests : GameTest
 		Assert.Equal(0, Gui.score % 3);
 		Assert.Equal(Gui.score.ToString(), Gui.scoreText.text);
 		Assert.Equal("3x", Gui.scoreMultiplier.text);
-		Assert.True(PlayerPrefs.GetInt("TotalScore") >= Gui.score);
+		Assert.Equal(Gui.score, PlayerPrefs.GetInt("TotalScore"));
 	}
 
 	[Fact]
-	public void SwipesChangeLaneWithinTheRoad () {
+	public void SwipesChangeLaneWithinTheRoadAndCountForTheMission () {
+		for (int i = 0; i < 3; i++) {
+			Mission.instance.MissionsCount[i].isCompleted = true;
+		}
 		Play();
 		Do("swipe left", "wait 0.3");
 		Assert.Equal(0, Runner.currentLane);
@@ -72,6 +75,8 @@ public class GamePlayTests : GameTest
 		Do("swipe right", "swipe right", "swipe right", "wait 0.5");
 		Assert.Equal(2, Runner.currentLane);
 		Assert.Equal(7, Runner.transform.position.x);
+		Assert.True(Mission.instance.MissionsCount[3].TasksCount[2].taskCompleted);
+		Assert.Equal(2, PlayerPrefs.GetInt("SwipeLeftCollectedMission3Task3"));
 	}
 
 	[Fact]
@@ -108,9 +113,10 @@ public class GamePlayTests : GameTest
 	public void SwipeAngleRanges () {
 		Play();
 		Vector3 from = new Vector3(400, 300, 0);
-		// Down and to the left at 50 degrees from left lies in no range; a slant up at 30 is left.
+		// Down and to the left at 50 degrees from left is a roll; a slant up at 30 is left.
 		Host.Swipe(from, from + new Vector3(-64, -77, 0));
-		Assert.True(Runner.currentLane == 1 && !Runner.isRolling);
+		Assert.True(Runner.currentLane == 1 && Runner.isRolling);
+		Host.Wait(1);
 		Host.Swipe(from, from + new Vector3(10, 10, 0));
 		Assert.Equal(1, Runner.currentLane);
 		Host.Swipe(from, from + new Vector3(-87, 50, 0));
