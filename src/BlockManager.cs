@@ -39,8 +39,7 @@ public class BlockManager : MonoBehaviour {
 			return;
 		}
 		//for other block
-		int moveValue = Random.Range(0,blockPrefabs.Length);
-		tempBlock = Instantiate(blockPrefabs[moveValue],pos,Quaternion.identity);
+		tempBlock = Instantiate(blockPrefabs[Random.Range(0,blockPrefabs.Length)],pos,Quaternion.identity);
 		tempBlock.transform.parent = blockContainer.transform;
 	}
 }

@@ -21,8 +21,7 @@ public class BlockScript : MonoBehaviour {
 	/// Swaps left and right lanes half the time, so one layout also appears mirrored.
 	/// </summary>
 	void SwapLanes () {
-		float v = Random.value;
-		if (v < 0.5f) {
+		if (Random.value < 0.5f) {
 			//swapping arrays
 			ItemType[] temp = leftLaneItem;
 			leftLaneItem = rightLaneItem;
@@ -77,8 +76,7 @@ public class BlockScript : MonoBehaviour {
 		
 		if ( currentTrainType == string.Empty) {
 			// Int Random.Range(0,2) yields 0 or 1, an even red/green choice.
-			int i2 = Random.Range(0,2);
-			if (i2 == 0) {
+			if (Random.Range(0,2) == 0) {
 				train = ObjectPoolingManager.instance.redTrainPool.GetObject();
 				currentTrainType = "Red";
 			} else {

@@ -45,7 +45,7 @@ public class GameManager : MonoBehaviour {
             Players[i].SetActive(false);
         }
         Players[PlayerPrefs.GetInt("SelectedCharacter")].SetActive(true);
-        CameraFollowScript.instance.target = Players[PlayerPrefs.GetInt("SelectedCharacter")].transform.gameObject.transform;
+        CameraFollowScript.instance.target = Players[PlayerPrefs.GetInt("SelectedCharacter")].transform;
    }
 	
 

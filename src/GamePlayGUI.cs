@@ -115,7 +115,7 @@ public class GamePlayGUI : MonoBehaviour {
 		// The bar stops updating once full. Fill = currentFillBarCount / totalFillBarOnCoinCount,
 		// so 15 of 30 gives 0.5.
 		if(coinFillBar.fillAmount < 1)
-			coinFillBar.fillAmount = (float)currentFillBarCount / (float)totalFillBarOnCoinCount;
+			coinFillBar.fillAmount = (float)currentFillBarCount / totalFillBarOnCoinCount;
         
     }
 

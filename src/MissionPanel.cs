@@ -129,43 +129,43 @@ public class MissionPanel : MonoBehaviour
 			isCoinsIncluded = true;
 			// The key joins the item name, mission index and task index, e.g. mission 2 task 1
 			// becomes "CoinsMission2Task1"; Update reads the same key back as the target.
-			PlayerPrefs.SetInt ("CoinsMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("CoinsMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "Magnets":
 			isMagnetIncluded = true;
-			PlayerPrefs.SetInt ("MagnetsMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("MagnetsMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "Jetpacks":
 			isJetpacksIncluded = true;
-			PlayerPrefs.SetInt ("JetpacksMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("JetpacksMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "Shields":
 			isShieldsIncluded = true;
-			PlayerPrefs.SetInt ("ShieldsMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("ShieldsMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "CoinDoublers":
 			isCoinDoublerIncluded = true;
-			PlayerPrefs.SetInt ("CoinDoublersMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("CoinDoublersMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "ScoreDoublers":
 			isScoreDoublerIncluded = true;
-			PlayerPrefs.SetInt ("ScoreDoublersMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("ScoreDoublersMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "Jumps":
 			isJumpsIncluded = true;
-			PlayerPrefs.SetInt ("JumpsMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("JumpsMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "Slides":
 			isSlidesIncluded = true;
-			PlayerPrefs.SetInt ("SlidesMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("SlidesMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "SwipeRight":
 			isSwipeRightIncluded = true;
-			PlayerPrefs.SetInt ("SwipeRightMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("SwipeRightMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		case "SwipeLeft":
 			isSwipeLeftIncluded = true;
-			PlayerPrefs.SetInt ("SwipeLeftMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex + string.Empty, count);
+			PlayerPrefs.SetInt ("SwipeLeftMission" + playerPrefsMissionIndex + "Task" + playerPrefsTaskIndex, count);
 			break;
 		}
 	}
@@ -179,14 +179,14 @@ public class MissionPanel : MonoBehaviour
 		tasksInstantiated.Clear ();
 		for (int i = 0; i < numberofTasks; i++) {
 			var missionStatement = Instantiate (MissionToInstantiate);
-			missionStatement.transform.SetParent (Content.gameObject.transform);
+			missionStatement.transform.SetParent (Content);
 			missionStatement.transform.localPosition = new Vector3 (300, -80 - i * 110, 0);
 			missionStatement.GetComponentInChildren<Toggle> ().isOn = taskStatus [i];
-			missionStatement.transform.GetChild (0).transform.GetComponent<Text> ().text = missionText [i];
+			missionStatement.transform.GetChild (0).GetComponent<Text> ().text = missionText [i];
 			// The tag lets CancelButtonClicked find and destroy these rows; without it, rows would
 			// pile up each time a panel opens.
 			missionStatement.tag = "Task";
-			missionStatement.transform.localScale = new Vector3 (1f, 1f, 1f);
+			missionStatement.transform.localScale = Vector3.one;
 			tasksInstantiated.Add (missionStatement);
 			Content.sizeDelta += new Vector2 (0, 100f);
 		}
@@ -353,7 +353,7 @@ public class MissionPanel : MonoBehaviour
 	{
 		for (int i = 0; i < numberofTasks; i++) {
 			if (!Mission.instance.MissionsCount [missionIndex].TasksCount [i].taskCompleted) {
-				PlayerPrefs.SetInt ("ScoreDoublersCollectedMission" + missionIndex + "Task" + i, PlayerPrefs.GetInt ("ScoreDoublersCollectedMission" + missionIndex + ("Task" + i + string.Empty)) + scoreDoublersCollected);
+				PlayerPrefs.SetInt ("ScoreDoublersCollectedMission" + missionIndex + "Task" + i, PlayerPrefs.GetInt ("ScoreDoublersCollectedMission" + missionIndex + "Task" + i) + scoreDoublersCollected);
 			}
 		}
 	}

@@ -10,7 +10,7 @@ public class PlatformManager : MonoBehaviour {
     public int minNoOfPlatform = 4;
 
     internal Vector3 spawnPoint;
-    public System.Collections.ArrayList platformArrayList;
+    public ArrayList platformArrayList;
     private int Count;
 
     void Awake()
@@ -20,7 +20,7 @@ public class PlatformManager : MonoBehaviour {
 
     void Start()
     {
-        platformArrayList = new System.Collections.ArrayList();
+        platformArrayList = new ArrayList();
         GenerateNewPlatfroms();
     }
 
@@ -38,7 +38,7 @@ public class PlatformManager : MonoBehaviour {
         {
             Count++;
             int randomPlatform = Random.Range(0, platform.Length);
-            GameObject temp = Instantiate(platform[randomPlatform], spawnPoint, Quaternion.identity) as GameObject;
+            GameObject temp = Instantiate(platform[randomPlatform], spawnPoint, Quaternion.identity);
             temp.transform.tag = "Platforms";
             // Every platform prefab needs a child named exactly "Spwan Point". Otherwise Find
             // returns null and this line throws.
