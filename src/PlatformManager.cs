@@ -21,10 +21,10 @@ public class PlatformManager : MonoBehaviour {
     void Start()
     {
         platformArrayList = new ArrayList();
-        GenerateNewPlatfroms();
+        GenerateNewPlatforms();
     }
 
-    internal void GenerateNewPlatfroms()
+    internal void GenerateNewPlatforms()
     {
         // The chain restarts at startPos. Each platform then sets the next spawn point from its
         // own child.
@@ -38,13 +38,13 @@ public class PlatformManager : MonoBehaviour {
         {
             Count++;
             int randomPlatform = Random.Range(0, platform.Length);
-            GameObject temp = Instantiate(platform[randomPlatform], spawnPoint, Quaternion.identity);
-            temp.transform.tag = "Platforms";
+            GameObject newPlatform = Instantiate(platform[randomPlatform], spawnPoint, Quaternion.identity);
+            newPlatform.transform.tag = "Platforms";
             // Every platform prefab needs a child named exactly "Spwan Point". Otherwise Find
             // returns null and this line throws.
-            spawnPoint = temp.transform.Find("Spwan Point").position;
-            platformArrayList.Add(temp);
-            BlockManager.instance.GenerateBlock(temp.transform.position);
+            spawnPoint = newPlatform.transform.Find("Spwan Point").position;
+            platformArrayList.Add(newPlatform);
+            BlockManager.instance.GenerateBlock(newPlatform.transform.position);
             // Spawns are 0.1 s apart, so 4 platforms finish about 0.3 s after the first.
             yield return new WaitForSeconds(0.1f);
         }
@@ -55,11 +55,11 @@ public class PlatformManager : MonoBehaviour {
     /// Recycles a platform to the current end of the chain, advances spawnPoint and adds blocks and
     /// a power-up for it.
     /// </summary>
-    internal void RePosition(Transform temp)
+    internal void RePosition(Transform passedPlatform)
     {
-        temp.position = spawnPoint;
-        spawnPoint = temp.Find("Spwan Point").position;
-		BlockManager.instance.GenerateBlock (temp.transform.position);
+        passedPlatform.position = spawnPoint;
+        spawnPoint = passedPlatform.Find("Spwan Point").position;
+		BlockManager.instance.GenerateBlock (passedPlatform.position);
         PowerUpGenerator.instance.GenerateRandomPower(spawnPoint);
   }
 }

@@ -20,7 +20,7 @@ public class PlayerCollisionDetector : MonoBehaviour
                     PlayerScript.instance.currentLane = PlayerScript.instance.previousLane;
                     if (PlayerScript.instance.Shield.activeSelf)
                     {
-                        PlayerPowerManager.instance.DisableSheild();
+                        PlayerPowerManager.instance.DisableShield();
                     }
                 }
                 break;
@@ -36,7 +36,7 @@ public class PlayerCollisionDetector : MonoBehaviour
                     }
                     else
                     {
-                        PlayerPowerManager.instance.DisableSheild();
+                        PlayerPowerManager.instance.DisableShield();
                         PlayerScript.instance.BlinkPlayer();
                     }
                 }
@@ -53,7 +53,7 @@ public class PlayerCollisionDetector : MonoBehaviour
                     }
                     else
                     {
-                        PlayerPowerManager.instance.DisableSheild();
+                        PlayerPowerManager.instance.DisableShield();
                         PlayerScript.instance.BlinkPlayer();
                     }
                 }
@@ -68,7 +68,7 @@ public class PlayerCollisionDetector : MonoBehaviour
                     }
                     else
                     {
-                        PlayerPowerManager.instance.DisableSheild();
+                        PlayerPowerManager.instance.DisableShield();
                         PlayerScript.instance.BlinkPlayer();
                     }
                 }
@@ -85,7 +85,7 @@ public class PlayerCollisionDetector : MonoBehaviour
             case "Coin":
                 GamePlayGUI.instance.OnCoinCollected();
                 SoundFxManager.instance.coinCollectSound.Play();
-                Invoke("StopCoinPfxEmition", 0.005f);
+                Invoke("StopCoinPfxEmission", 0.005f);
                 // Coins are only deactivated, unlike the power-up pickups, so the object stays in
                 // the scene.
                 other.gameObject.SetActive(false);
@@ -104,7 +104,7 @@ public class PlayerCollisionDetector : MonoBehaviour
                 break;
         }
     }
-    void StopCoinPfxEmition()
+    void StopCoinPfxEmission()
     {
     }
 }

@@ -74,13 +74,13 @@ public class PlayerPowerManager : MonoBehaviour {
 
 	internal void EnableShield () {
 		PlayerScript.instance.Shield.SetActive(true);
-		StartTimer("DisableSheild");
+		StartTimer("DisableShield");
 		if (MissionPanel.instance.isShieldsIncluded) {
 			MissionPanel.instance.UpdateMissionShieldsCollected(1);
 		}
 	}
 
-	internal void DisableSheild () {
+	internal void DisableShield () {
 		PlayerScript.instance.Shield.SetActive(false);
 	}
 

@@ -91,7 +91,7 @@ public class SwipeControl : MonoBehaviour
 			{
 				one_click = true; //if it is then it is not more the first click by now so change it to handle the next click
 				timer_for_double_click = Time.time; // remember the current time for delay calculation
-				OnMouseDown1();
+				OnSwipeStart();
 			
 	
 			}
@@ -145,7 +145,7 @@ public class SwipeControl : MonoBehaviour
 		}
 		else if (Input.GetMouseButtonUp(0) && !isCounting)
 		{
-			OnMouseUp1();
+			OnSwipeEnd();
 		}
 
 		if (one_click && (Time.time - timer_for_double_click) > delay) //if its the first click and the dealy has passed forget about it..
@@ -154,7 +154,7 @@ public class SwipeControl : MonoBehaviour
 		}
 	}
 	// Down
-	void OnMouseDown1()
+	void OnSwipeStart()
 	{
 		if(Game.gameState != Game.GameState.Playing)
 			return;
@@ -164,7 +164,7 @@ public class SwipeControl : MonoBehaviour
 	}
 	
 	// Up
-	void OnMouseUp1()
+	void OnSwipeEnd()
 	{
 		// One release is swallowed after the save-me flow, so that tap is not read as a swipe.
 		if (fromSaveMe )
