@@ -45,10 +45,10 @@ public class CameraFollowScript : MonoBehaviour {
 		// Track the runner's height only when grounded or flying, so the camera does not bob
 		// during jumps.
 		if (PlayerScript.instance.controller.isGrounded || PlayerPowerManager.instance.isJetpackEnabled) {
-			baseHeight = target.transform.position.y;
+			baseHeight = target.position.y;
 		}
 		if (PlayerPowerManager.instance.isJetPackJustTurnedOff) {
-			baseHeight = target.transform.position.y;
+			baseHeight = target.position.y;
 		}
 
 		// Height changes at most 50 units per second, smoothing landings and jetpack exits.
